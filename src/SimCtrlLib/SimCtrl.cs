@@ -29,7 +29,11 @@ namespace SimCtrlLib
 			uint dwRet = SimErrors.SIM_SUCCESS;
 			try
 			{
-				return SimCore.InitSimulator(hWndSkinParent, hWndPropsParent, hWndOutputParent);
+				dwRet = SimCore.InitSimulator(hWndSkinParent, hWndPropsParent, hWndOutputParent);
+				if (dwRet == SimErrors.SIM_SUCCESS)
+				{
+					EnableActions(VSButtonState.eButtonStateOn);
+				}
 			}
 			catch (Exception ex)
 			{
@@ -51,49 +55,102 @@ namespace SimCtrlLib
 		{
 			uint dwRet = SimCore.Exit();
 
+			EnableActions(VSButtonState.eButtonStateOff);
 			return dwRet;
 		}
 
-		/// <summary>
-		/// Calls itself with no end, so any call ends in a stack overflow.
-		/// </summary>
-		public uint GetWinId()
+		// The actions that TriggerAction performs.
+		private static readonly VSAction[] simulatorActions = new VSAction[] {
+			VSAction.eActionSimulatorLoadDevice,
+			VSAction.eActionSimulatorChangeAppletDir,
+			VSAction.eActionSimulatorViewOutputWindow,
+			VSAction.eActionSimulatorViewOutputProperties};
+
+		// Recorded enabled and checked state of each action, indexed by VSAction.
+		private VSButtonState[] m_enabled = new VSButtonState[(int)VSAction.eActionSimulatorLast + 1];
+		private VSButtonState[] m_checked = new VSButtonState[(int)VSAction.eActionSimulatorLast + 1];
+
+		private void EnableActions(VSButtonState enabled)
 		{
-			return GetWinId();
+			foreach (VSAction vsAction in simulatorActions)
+			{
+				TriggerStateChanged(vsAction, enabled, m_checked[(int)vsAction]);
+			}
 		}
 
-		/// <summary>
-		/// The plugin action members below are empty; they do nothing or answer false or "".
-		/// </summary>
+		public uint GetWinId()
+		{
+			return (uint)(int)Handle;
+		}
+
 		public void TriggerAction(VSAction vsAction, string optionalParameters)
 		{
+			switch (vsAction)
+			{
+				case VSAction.eActionSimulatorLoadDevice:
+					SimDevicePackEvent.Send(optionalParameters);
+					break;
+				case VSAction.eActionSimulatorChangeAppletDir:
+					SimCore.SimCoreHandleEvent(simEvtType.simEvtTypeSet, SimEvents.SIM_EVT_APPDIR, 0,
+						optionalParameters, (uint)optionalParameters.Length);
+					break;
+				case VSAction.eActionSimulatorViewOutputWindow:
+				case VSAction.eActionSimulatorViewOutputProperties:
+					TriggerStateChanged(vsAction, m_enabled[(int)vsAction],
+						IsChecked(vsAction) ? VSButtonState.eButtonStateOff : VSButtonState.eButtonStateOn);
+					break;
+			}
 		}
 
 		public bool IsEnabled(VSAction vsAction)
 		{
-			return false;
+			return m_enabled[(int)vsAction] == VSButtonState.eButtonStateOn;
 		}
 
 		public bool IsChecked(VSAction vsAction)
 		{
-			return false;
+			return m_checked[(int)vsAction] == VSButtonState.eButtonStateOn;
 		}
 
 		public void UpdateActions()
 		{
+			for (VSAction vsAction = VSAction.eActionCommonFirst; vsAction <= VSAction.eActionSimulatorLast; vsAction++)
+			{
+				TriggerStateChanged(vsAction, m_enabled[(int)vsAction], m_checked[(int)vsAction]);
+			}
+		}
+
+		// The SimEvents id of that name, or null where SimEvents holds no such name.
+		private static object SimEventId(string propertyName)
+		{
+			System.Reflection.FieldInfo field = typeof(SimEvents).GetField(propertyName);
+			return (field != null) ? field.GetValue(null) : null;
 		}
 
 		public string GetProperty(string propertyName)
 		{
-			return "";
+			object id = SimEventId(propertyName);
+			return (id != null) ? SimCore.SimCoreGet((uint)id, 1024) : "";
 		}
 
 		public void SetProperty(string propertyName, string propertyVal)
 		{
+			object id = SimEventId(propertyName);
+			if (id != null)
+			{
+				SimCore.SimCoreHandleEvent(simEvtType.simEvtTypeSet, (uint)id, 0, propertyVal, (uint)propertyVal.Length);
+			}
 		}
 
 		public void TriggerStateChanged(VSAction vsAction, VSButtonState enabled, VSButtonState bsChecked)
 		{
+			m_enabled[(int)vsAction] = enabled;
+			m_checked[(int)vsAction] = bsChecked;
+
+			if (StateChanged != null)
+			{
+				StateChanged(this, new StateChangedEventArgs(vsAction, enabled, bsChecked));
+			}
 		}
 
 		public event EventHandler<StateChangedEventArgs> StateChanged;
