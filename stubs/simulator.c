@@ -31,7 +31,8 @@ static uint32_t *positions; /* positions[i - 1]: the next recent entry that iter
 static uint32_t nIterators;
 static int initialized, started;
 
-/* The ids that hold a number; every other id holds a UTF-16 string. */
+/* The ids that hold a number (the skin, properties and output parent windows, the skin width and
+ * height); every other id holds a UTF-16 string. */
 static int holdsNumber(uint32_t id)
 {
     static const uint32_t ids[] = { 0x1070A51, 0x1072140, 0x107213D, 0x1071BFC, 0x1071BFD };
