@@ -82,6 +82,8 @@ public class SimCoreTests
 		while ((status = SimCore.SimCoreGet(SimEvents.SIM_EVT_MRU_LIST, iterator, buffer)) == SimErrors.SIM_SUCCESS)
 			Assert.NotEqual("/packs/new.dpk", CommonUtils.Utils.StringZToString(buffer));
 		Assert.Equal(SimErrors.SIM_END_ITERATION, status);
+		uint[] words = new uint[64];
+		Assert.Equal(SimErrors.SIM_END_ITERATION, SimCore.SimCoreHandleEvent(simEvtType.simEvtTypeGet, SimEvents.SIM_EVT_MRU_LIST, iterator, null, 0, ref words, 256));
 		Assert.Equal(SimErrors.SIM_ITERATOR_MISMATCH, SimCore.SimCoreGet(SimEvents.SIM_EVT_MRU_LIST, iterator + 1, buffer));
 	}
 

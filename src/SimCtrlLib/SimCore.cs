@@ -66,13 +66,10 @@ namespace SimCtrlLib
 			uint[] simEvtDataIn, uint sizeEvtDataIn,
 			[Out]char[] simEvtDataOut, uint sizeEvtDataOut);
 
-		/// <summary>
-		/// The output is passed by value, so the native side cannot write anything back through it.
-		/// </summary>
 		[DllImport("Simulator.dll", EntryPoint="SimCoreHandleEvent", CallingConvention=CallingConvention.Cdecl, CharSet=CharSet.Unicode)]
 		private static extern uint CSimCoreHandleEvent(uint dwEventType, uint dwId, uint dwIterator,
 			 string simEvtDataIn, uint sizeEvtDataIn,
-			 [Out]uint simEvtDataOut, uint sizeEvtDataOut);
+			 [Out]uint[] simEvtDataOut, uint sizeEvtDataOut);
 
 		/// <summary>
 		/// Runs on the first static member access; DummyParam exists so a caller can force this
@@ -170,12 +167,16 @@ namespace SimCtrlLib
 			SimEvtData[] simEvtDataIn, uint sizeEvtDataIn,
 			ref uint simEvtDataOut, uint sizeEvtDataOut)
 		{
-			// A copy of the ref value is sent; the native result is not written back to
+			// A copy of the ref value is sent, and the native result is written back to
 			// simEvtDataOut.
 			uint[] simEvtDataOut2 = new uint[1];
 			simEvtDataOut2[0] = simEvtDataOut;
 
-			return CSimCoreHandleEvent(dwEventType, dwId, dwIterator, simEvtDataIn, sizeEvtDataIn, simEvtDataOut2, sizeEvtDataOut);
+			uint returnStatus = CSimCoreHandleEvent(dwEventType, dwId, dwIterator, simEvtDataIn, sizeEvtDataIn, simEvtDataOut2, sizeEvtDataOut);
+
+			simEvtDataOut = simEvtDataOut2[0];
+
+			return returnStatus;
 		}
 
 		public static uint SimCoreHandleEvent(uint dwEventType, uint dwId)
@@ -190,15 +191,14 @@ namespace SimCtrlLib
 		{
 			UInt32[] dataOut = null;
 
-			// The iterator argument is ignored; 0 is always sent.
-			return CSimCoreHandleEvent(dwEventType, dwId, 0, dataIn, dataInSize, dataOut, 0);
+			return CSimCoreHandleEvent(dwEventType, dwId, iterator, dataIn, dataInSize, dataOut, 0);
 		}
 
 		public static uint SimCoreHandleEvent(uint dwEventType, uint dwId, uint iterator,
 			UInt32[] dataIn, UInt32 dataInSize, ref UInt32[] dataOut, UInt32 dataOutSize)
 		{
-			// The iterator argument is ignored here as well, and dataOut is never reassigned.
-			return CSimCoreHandleEvent(dwEventType, dwId, 0, dataIn, dataInSize, dataOut, dataOutSize);
+			// dataOut is never reassigned; the native side fills its elements.
+			return CSimCoreHandleEvent(dwEventType, dwId, iterator, dataIn, dataInSize, dataOut, dataOutSize);
 		}
 
 		public static uint SimCoreHandleEvent(uint dwEventType, uint dwId, uint dwIterator,
@@ -216,17 +216,17 @@ namespace SimCtrlLib
 			uint[] simEvtDataOut2 = new uint[1];
 			uint returnStatus = 0;
 
-			// Any exception from the native call is swallowed and 0 (SIM_SUCCESS) is returned.
+			// Any exception from the native call is swallowed and SIM_FAILED is returned.
 			try
 			{
-				returnStatus = CSimCoreHandleEvent(dwEventType, dwId, dwIterator, simEvtDataIn, sizeEvtDataIn, simEvtDataOut, sizeEvtDataOut);
+				returnStatus = CSimCoreHandleEvent(dwEventType, dwId, dwIterator, simEvtDataIn, sizeEvtDataIn, simEvtDataOut2, sizeEvtDataOut);
 
-				// simEvtDataOut2 is never handed to native code, so this always stores 0.
 				simEvtDataOut = simEvtDataOut2[0];
 
 			}
 			catch 
 			{
+				returnStatus = SimErrors.SIM_FAILED;
 			}
 
 			return returnStatus;
