@@ -297,7 +297,7 @@ namespace SimCtrlLib
 		/// <summary>
 		/// Sends only the command line with SIM_EVT_START.
 		/// </summary>
-		public static uint StartPluings()
+		public static uint StartPlugins()
 		{
 			SimEvtDataHelper evtDataHelper3 = new SimEvtDataHelper(SimEvents.SIM_EVT_COMMAND_LINE, Environment.CommandLine);
 

@@ -48,7 +48,7 @@ namespace SimCtrlLib
 		{
 			// Starting sends SIM_EVT_START, and shutdown sends SIM_EVT_STOP instead of
 			// SIM_EVT_EXIT.
-			return SimCore.StartPluings();
+			return SimCore.StartPlugins();
 		}
 
 		public uint ShutDownSimulator()
