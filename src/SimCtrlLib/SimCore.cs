@@ -299,10 +299,10 @@ namespace SimCtrlLib
 		/// </summary>
 		public static uint StartPlugins()
 		{
-			SimEvtDataHelper evtDataHelper3 = new SimEvtDataHelper(SimEvents.SIM_EVT_COMMAND_LINE, Environment.CommandLine);
+			SimEvtDataHelper evtDataHelper = new SimEvtDataHelper(SimEvents.SIM_EVT_COMMAND_LINE, Environment.CommandLine);
 
 			SimEvtData[] simEvtDataIn = new SimEvtData[] {
-															evtDataHelper3.SimEvtData};
+															evtDataHelper.SimEvtData};
 
 			uint simEvtDataInSize = (uint)(simEvtDataIn.Length * Marshal.SizeOf(simEvtDataIn[0]));
 
