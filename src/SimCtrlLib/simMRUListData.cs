@@ -26,7 +26,7 @@ namespace SimCtrlLib
 
 			// Item count is the byte size divided by the pointer size: 16 bytes gives 2 items on a
 			// 64-bit process.
-			items = new string[(long)(ulong)inData.sizeMRUList / Marshal.SizeOf(inData.items)];
+			items = new string[inData.sizeMRUList / Marshal.SizeOf(inData.items)];
 
 			int i = 0;
 			// Only the array length is used by the loop; each slot is filled from the native
