@@ -37,8 +37,7 @@ namespace SimCtrlLib
 			}
 			catch (Exception ex)
 			{
-				string msg = ex.Message;
-				MessageBox.Show(msg);
+				MessageBox.Show(ex.Message);
 				dwRet = SimErrors.SIM_FAILED;
 			}
 			return dwRet;
